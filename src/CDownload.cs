@@ -93,6 +93,20 @@ public class CDownload{
         WWW www = new WWW(url);
 
         yield return www;
+
+        string path = null;
+        if (string.IsNullOrEmpty(www.error))
+        {
+            path = Path.Combine(Application.persistentDataPath, Path.GetFileName(new Uri(url).LocalPath));
+            File.WriteAllBytes(path, www.bytes);
+            ExtractZip(path);
+        }
+        else
+        {
+            Debug.LogError("ERRORE :" + www.error);
+        }
+
+        result(path);
     }
 
 

@@ -46,12 +46,16 @@ public class Map : MonoBehaviour {
 		// TapGesture is not added by RequireComponent, so it must already be on the object.
 		GetComponent<FlickGesture>().StateChanged += Swipe;
 		GetComponent<TapGesture>().StateChanged += HandleTap;
+		GetComponent<PressGesture>().StateChanged += HandlePress;
+		GetComponent<ReleaseGesture>().StateChanged += HandleRelease;
 		
 	}
 	
 	public void OnDisable () {
 		GetComponent<FlickGesture>().StateChanged -= Swipe;
 		GetComponent<TapGesture>().StateChanged -= HandleTap;
+		GetComponent<PressGesture>().StateChanged -= HandlePress;
+		GetComponent<ReleaseGesture>().StateChanged -= HandleRelease;
 	}
 	
 	// Use this for initialization

@@ -376,7 +376,7 @@ public class NavigationView : MonoBehaviour
 
     public void Push_CreatePrefab_DisableView(string obj, GameObject parent)
     {
-        
+        Push((GameObject)Resources.Load(obj), true, true, parent);
     }
 
 	/// <summary>

@@ -182,9 +182,9 @@ public class PageScrollView : MonoBehaviour {
 		getGameObjectActive().SetActive(true);
 	}
 	
-	public Card getCardActive() {
+	public CCard getCardActive() {
 		GameObject cardGameObject = getGameObjectActive();
-		Card cardActive = cardGameObject.GetComponent<Card>();
+		CCard cardActive = cardGameObject.GetComponent<CCard>();
 		return cardActive;
 	}
 	
@@ -257,6 +257,8 @@ public class PageScrollView : MonoBehaviour {
 		DisableElement();
 	}
 	public void stopSwipe() {
+		if (controllerSwipe)
+			controllerSwipe.stopSwipe();
 	}
 	
 	

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// A cover of the cover flow: shows its sprite and keeps the preview it belongs to.
+/// </summary>
+[RequireComponent(typeof(SpriteRenderer))]
+public class CViewCover : BaseController
+{
+    public GameObject Preview;
+
+    public Sprite Cover
+    {
+        get { return GetComponent<SpriteRenderer>().sprite; }
+        set { GetComponent<SpriteRenderer>().sprite = value; }
+    }
+}

@@ -1,0 +1,4 @@
+public class Level
+{
+    public int Depth;
+}
