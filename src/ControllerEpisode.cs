@@ -8,6 +8,14 @@ public class ControllerEpisode : MonoBehaviour
 {
     private int current;
 
+    /// <summary>
+    /// Like the map, the episode is the base view of the navigation bar, so back leaves it.
+    /// </summary>
+    private void Start()
+    {
+        GameObject.FindGameObjectWithTag("NavigationView").GetComponent<NavigationView>().Push(gameObject, false, false);
+    }
+
     public void NextStory()
     {
         if (current < transform.childCount - 1)

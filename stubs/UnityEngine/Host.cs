@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -21,6 +22,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
         private static readonly Dictionary<int, string> levelNames = new Dictionary<int, string>();
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly List<Task> requests = new List<Task>();
         private static string pendingLevel;
 
         public static float FrameTime = 1f / 60f;
@@ -56,8 +58,24 @@ namespace UnityEngine
             while (Time.time < end - FrameTime / 2) Frame();
         }
 
+        internal static void Track(Task request)
+        {
+            lock (requests) requests.Add(request);
+        }
+
+        /// <summary>
+        /// A frame starts once the requests already made have ended (within ten seconds), so that
+        /// runs do not depend on how fast the disk or the network answers.
+        /// </summary>
         public static void Frame()
         {
+            Task[] pending;
+            lock (requests)
+            {
+                pending = requests.ToArray();
+                requests.Clear();
+            }
+            Task.WaitAll(pending, 10000);
             if (pendingLevel != null)
             {
                 foreach (GameObject root in roots.ToArray()) if (!root.kept) DestroyNow(root);

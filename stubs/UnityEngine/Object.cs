@@ -181,11 +181,15 @@ namespace UnityEngine
             foreach (Component c in components.ToArray()) Host.Send(c, methodName);
         }
 
-        public static GameObject FindGameObjectWithTag(string tag)
+        public static GameObject FindGameObjectWithTag(string tag) { return FindActive(go => go.tag == tag); }
+
+        public static GameObject Find(string name) { return FindActive(go => go.name == name); }
+
+        private static GameObject FindActive(Func<GameObject, bool> match)
         {
             foreach (GameObject root in Host.roots.ToArray())
                 foreach (GameObject go in root.Tree())
-                    if (go.tag == tag && go.activeInHierarchy) return go;
+                    if (go.activeInHierarchy && match(go)) return go;
             return null;
         }
     }

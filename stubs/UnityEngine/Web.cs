@@ -24,7 +24,7 @@ namespace UnityEngine
 
         private WWW(string url, string cacheFile)
         {
-            Task.Run(() => Fetch(url, cacheFile));
+            Host.Track(Task.Run(() => Fetch(url, cacheFile)));
         }
 
         /// <summary>The copy kept for this URL and version, else a download that is then kept.</summary>
