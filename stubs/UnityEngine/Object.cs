@@ -38,8 +38,9 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate(original, null); }
 
         /// <summary>
-        /// Copies the tree of objects and components. Public and [SerializeField] fields are copied;
-        /// those pointing inside the tree point at the copy. The copy wakes once it is in place.
+        /// Copies the tree of objects and components. Public and [SerializeField] fields are copied,
+        /// [Serializable] classes and lists by value; references inside the tree point at the copy.
+        /// The copy wakes once it is in place.
         /// </summary>
         public static Object Instantiate(Object original, Transform parent)
         {
@@ -98,6 +99,14 @@ namespace UnityEngine
                 IList list = (IList)Activator.CreateInstance(value.GetType());
                 foreach (object o in (IList)value) list.Add(Remap(o, map));
                 return list;
+            }
+            Type type = value == null ? null : value.GetType();
+            if (type != null && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !(value is string) && !(value is Delegate))
+            {
+                object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    f.SetValue(copy, Remap(f.GetValue(value), map));
+                return copy;
             }
             return value;
         }
