@@ -183,6 +183,9 @@ public class CDownload{
             }
             yield return null;
         }
+        // The bar also shows the end of the download, which the loop above stops before.
+        if (progress != null)
+            progress.rightAnchor.Set(www.progress, 0);
 
          if (!string.IsNullOrEmpty(www.error))
         {   
