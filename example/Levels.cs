@@ -198,7 +198,7 @@ public static class Levels
         points.tag = "Points";
         View(points, "Mill", "The mill", "Where the flour is made.", "mill");
         View(points, "Church", "The church", "", null);
-        Map map = Add(ui, "Map", typeof(UIGrid), typeof(TapGesture), typeof(PressGesture), typeof(ReleaseGesture), typeof(Corner), typeof(Map)).GetComponent<Map>();
+        Map map = Add(ui, "Map", typeof(UIGrid), typeof(PressGesture), typeof(ReleaseGesture), typeof(TapGesture), typeof(Corner), typeof(Map)).GetComponent<Map>();
         map.GetComponent<UIGrid>().cellWidth = 1280;
         map.navDot = dots.GetComponent<NavigationDotEpisodio>();
         map.previews = new List<GameObject>();

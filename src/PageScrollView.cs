@@ -379,11 +379,9 @@ public class PageScrollView : MonoBehaviour {
             if (x != null) {
                 bool ret = x.PlayReverse();
                 if (ret) {
-                    controllerSwipe.IsPlaying = true;
                     return currentScrolledElements;
                 }
             }
-            controllerSwipe.IsPlaying = true;
         }
 
         //START NORMAL
