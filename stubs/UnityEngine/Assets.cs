@@ -80,7 +80,15 @@ namespace UnityEngine
     /// <summary>No sound device: a playing source only advances its time with the frames.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
+        [SerializeField] private AudioClip current;
+
+        /// <summary>Like Unity, another clip stops the source.</summary>
+        public AudioClip clip
+        {
+            get { return current; }
+            set { if (value != current) Stop(); current = value; }
+        }
+
         public bool playOnAwake = true;
         public float time;
         public bool isPlaying { get; private set; }
