@@ -144,6 +144,7 @@ public static class Levels
         PageScrollView page = Add(story, "Frames", typeof(PageScrollView)).GetComponent<PageScrollView>();
         page.level_principal = true;
         page.n = sleep.Length;
+        page.factor_movement = 1;
         return page.gameObject;
     }
 
