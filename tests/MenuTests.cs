@@ -121,4 +121,20 @@ public class MenuTests : IDisposable
             Console.SetError(error);
         }
     }
+
+    [Fact]
+    public void GetFileKeepsAndUnpacksTheDownloadAndGivesNullOnError()
+    {
+        Scene.Load("Menu");
+        ObjectManager manager = ObjectManager.Get();
+        string result = "";
+        manager.StartCoroutine(manager.cDownload.GetFile(Levels.Url("covers.bundle"), p => result = p));
+        Host.Wait(0.1f);
+        Assert.Equal(Path.Combine(Application.persistentDataPath, "covers.bundle"), result);
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "cover2.png")));
+
+        manager.StartCoroutine(manager.cDownload.GetFile(Levels.Url("missing.zip"), p => result = p));
+        Host.Wait(0.1f);
+        Assert.Null(result);
+    }
 }
