@@ -35,8 +35,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate(original, null); }
-
         /// <summary>
         /// Copies the tree of objects and components. Public and [SerializeField] fields are copied,
         /// [Serializable] classes and lists by value; references inside the tree point at the copy.
@@ -208,7 +206,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
@@ -240,7 +237,6 @@ namespace UnityEngine
     {
         /// <summary>Runs the routine up to its first yield now, the rest on the frame loop.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
     }
 
     public class Transform : Component, IEnumerable
