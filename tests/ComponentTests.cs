@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -74,20 +72,9 @@ public class ComponentTests
     [Fact]
     public void ManagerVideoPlaysItsVideoOnce()
     {
-        TextWriter error = Console.Error;
-        StringWriter log = new StringWriter();
-        Console.SetError(log);
-        try
-        {
-            GameObject go = new GameObject("Video");
-            go.AddComponent<ManagerVideo>().nameVideo = "intro.mp4";
-            Host.Run(3);
-            Assert.Single(go.GetComponents<PlayVideoDesktop>());
-            Assert.Contains("Playing movie intro.mp4", log.ToString());
-        }
-        finally
-        {
-            Console.SetError(error);
-        }
+        GameObject go = new GameObject("Video");
+        go.AddComponent<ManagerVideo>().nameVideo = "intro.mp4";
+        Assert.Contains("Playing movie intro.mp4", Scene.Logged(() => Host.Run(3)));
+        Assert.Single(go.GetComponents<PlayVideoDesktop>());
     }
 }

@@ -102,24 +102,15 @@ public class MenuTests : IDisposable
     [Fact]
     public void CoverFlowLogsAnErrorWithoutTheNavigationView()
     {
-        TextWriter error = Console.Error;
-        StringWriter log = new StringWriter();
-        Console.SetError(log);
-        try
+        Assert.DoesNotContain("Error:", Scene.Logged(() => Scene.Load("Menu")));
+        Assert.Contains("Error: Navigationview non trovata", Scene.Logged(() =>
         {
-            Scene.Load("Menu");
-            Assert.DoesNotContain("Error:", log.ToString());
             UnityEngine.Object.Destroy(Scene.Find<NavigationView>("NavigationView"));
             Host.Frame();
             GameObject flow = GameObject.Find("CoverFlow");
             flow.SetActive(false);
             flow.SetActive(true);
-            Assert.Contains("Error: Navigationview non trovata", log.ToString());
-        }
-        finally
-        {
-            Console.SetError(error);
-        }
+        }));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 // Loads the example's levels on the engine stand-in, as the program does, and runs its commands.
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -23,6 +24,23 @@ public static class Scene
         foreach (string command in commands)
             Program.Run(command);
         return Program.Report();
+    }
+
+    /// <summary>What the action logs to the console.</summary>
+    public static string Logged(Action action)
+    {
+        TextWriter error = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetError(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetError(error);
+        }
+        return log.ToString();
     }
 
     public static T Find<T>(string name) where T : Component
