@@ -41,6 +41,8 @@ public class AnimationTests
         Scene.Run(Next, "wait 2.5");
         Assert.Equal(64f, a.localEulerAngles.y, 0);
         Assert.Contains("frame Night/CornerHalf", Scene.Run(Next, "wait 2.5"));
+        Assert.Contains("frame Night/Corner ", Scene.Run(Back, "wait 2.5"));
+        Assert.Equal(-640f, a.localPosition.x, 0);
     }
 
     [Fact]
@@ -148,5 +150,6 @@ public class AnimationTests
 
         Assert.Contains("title \"Area 2\"", Scene.Run("tap", "wait 0.5"));
         Assert.Contains("view Map x1.00", Scene.Run("click back", "wait 0.5"));
+        Assert.Equal(-640f, T("Area1").localPosition.x, 0);
     }
 }
