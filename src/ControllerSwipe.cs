@@ -65,6 +65,8 @@ public class ControllerSwipe : MonoBehaviour {
 		_isPlaying = false;
 		if (nav) {
        		 updateNavBar();
+       		 navigationDotEpisodio.SetDotGrid(FrameNumber());
+       		 NotifySwipeDotGrid();
         }
 	}
 	

@@ -252,7 +252,7 @@ public class NavigationView : MonoBehaviour
 			}
 			else if (playAutomatic)
 			{
-				changeStatusColorSoundButton(true);
+				changeStatusColorSoundButton(audioSource.isPlaying);
 			}
 		}
 		else
@@ -362,6 +362,8 @@ public class NavigationView : MonoBehaviour
 		// Ending with PlayReverse leaves the tween reversed, so the description rests hidden and
 		// the next PlayForward slides it in.
 		descriptionTweenPosition.PlayReverse();
+		textShowed = false;
+		changeStatusColorTextButton(false);
 	}
 
 	public void PushNoDisableView(GameObject obj)

@@ -94,6 +94,9 @@ public class NavigationTests
         Assert.Contains("description hidden", Scene.Run("click text", "wait 1.1"));
         Assert.Equal(slide.from, nav.description.transform.localPosition);
         Assert.Equal(Color.white, nav.textButton.GetComponent<UIWidget>().color);
+        Scene.Run("click text", "flick -300 0", "wait 2.5", "flick -300 0", "wait 2.5");
+        Assert.Equal(Color.white, nav.textButton.GetComponent<UIWidget>().color);
+        Assert.Contains("description shown \"What happens in Night 3\"", Scene.Run("click text"));
     }
 
     [Fact]
@@ -164,6 +167,8 @@ public class NavigationTests
         nav.setSourceSound(null);
         Assert.False(audio.isPlaying);
         Assert.False(nav.soundButton.activeSelf);
+        nav.setSourceSound(new AudioClip { name = "Night theme 2" });
+        Assert.Equal(Color.white, nav.soundButton.GetComponent<UIWidget>().color);
     }
 
     [Fact]

@@ -79,6 +79,8 @@ public class SwipeTests
         Assert.Contains("frame Morning/Sun1 | dot 0", report);
         Assert.False(GameObject.Find("Episode").transform.Find("Night").gameObject.activeSelf);
         Assert.Contains("title \"Night 8\"", Scene.Run("flick 300 -100"));
+        Assert.Contains("dot 7", Scene.Run());
+        Assert.True(GameObject.FindGameObjectWithTag("NavigationDot").transform.GetChild(7).gameObject.activeSelf);
         Assert.False(GameObject.Find("Episode").transform.Find("Morning").gameObject.activeSelf);
     }
 
