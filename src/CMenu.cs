@@ -24,12 +24,20 @@ public class CMenu : BaseController
         if (version == null)
             yield break;
         bool cached = kept != null && JsonMapper.ToObject<Version>(kept).v_body == version.v_body;
-        download.WriteFile("version.txt", JsonMapper.ToJson(version));
         objectManager.version = version;
 
         yield return StartCoroutine(download.LoadAssetBundle(objectManager.linkAssetBundleDownload, version.v, b => objectManager.assetBundle = b, progress));
         string body = null;
-        yield return StartCoroutine(download.GetBody(urlBody, cached, b => body = b));
+        if (objectManager.assetBundle)
+            yield return StartCoroutine(download.GetBody(urlBody, cached, b => body = b));
+        // Like CheckVersion, what cannot be had loads the Error level; the version is kept only
+        // once the body has arrived.
+        if (body == null)
+        {
+            Application.LoadLevel("Error");
+            yield break;
+        }
+        download.WriteFile("version.txt", JsonMapper.ToJson(version));
 
         foreach (Entity.Episode episode in JsonMapper.ToObject<Entity.Episode[]>(body))
         {

@@ -1,3 +1,4 @@
+using ca.NorsaVik.CoverFlow;
 using UnityEngine;
 
 /// <summary>
@@ -12,5 +13,11 @@ public class CViewCover : BaseController
     {
         get { return GetComponent<SpriteRenderer>().sprite; }
         set { GetComponent<SpriteRenderer>().sprite = value; }
+    }
+
+    /// <summary>Only the preview of the cover at the centre of the flow is shown.</summary>
+    private void Update()
+    {
+        Preview.SetActive(Mathf.Abs(transform.localPosition.x) < Singleton<FlowView>.Instance.Spacing / 2);
     }
 }

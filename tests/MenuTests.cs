@@ -33,7 +33,9 @@ public class MenuTests : IDisposable
         Assert.NotNull(manager.assetBundle);
         Assert.Equal(1f, Scene.Find<CMenu>("Menu").progress.rightAnchor.relative);
 
-        CPreview preview = Scene.Find<CPreview>("Preview2");
+        Assert.True(Scene.Find<CPreview>("Preview1"));
+        CPreview preview = GameObject.Find("Previews").transform.Find("Preview2").GetComponent<CPreview>();
+        Assert.False(preview.gameObject.activeSelf);
         Assert.Equal("The village map", preview.title.text);
         Assert.Equal("Places to visit, point by point.", preview.description.text);
         CViewCover cover = Scene.Find<CViewCover>("Cover2");
@@ -73,6 +75,23 @@ public class MenuTests : IDisposable
     }
 
     [Fact]
+    public void ABodyOrBundleThatCannotBeHadLoadsTheErrorLevelAndKeepsTheOldVersion()
+    {
+        Scene.Load("Menu");
+        string kept = Path.Combine(Application.persistentDataPath, "version.txt");
+        File.WriteAllText(Path.Combine(Levels.Data, "version.json"), "{\"v\": 1, \"v_body\": 2}");
+        File.Move(Path.Combine(Levels.Data, "body.json"), Path.Combine(Levels.Data, "body.bak"));
+        Scene.Run("level 0", "wait 0.5");
+        Assert.Equal("Error", Application.loadedLevelName);
+        Assert.Equal(1, JsonMapper.ToObject<Version>(File.ReadAllText(kept)).v_body);
+
+        File.Move(Path.Combine(Levels.Data, "body.bak"), Path.Combine(Levels.Data, "body.json"));
+        File.Delete(Path.Combine(Levels.Data, "covers.bundle"));
+        Scene.Load("Menu");
+        Assert.Equal("Error", Application.loadedLevelName);
+    }
+
+    [Fact]
     public void PanMovesTheCoversAndAFastReleaseCarriesOnThenSettles()
     {
         Scene.Load("Menu");
@@ -94,7 +113,7 @@ public class MenuTests : IDisposable
     public void TapOnAPreviewOpensItsEpisode()
     {
         Scene.Load("Menu");
-        Scene.Run("tap Preview2");
+        Scene.Run("pan -100", "wait 1", "tap");
         Assert.Equal("2", ObjectManager.Get().idepisodio);
         Assert.Equal("Map", Application.loadedLevelName);
     }
