@@ -20,6 +20,7 @@ public class BCard : BaseBuilder
         prefab = instancePrefab(parent, PATH_PREFAB, true);
         prefab.name = name;
         controller = prefab.GetComponent<CCard>();
+        controller.background.SetAnchor(prefab, 0, 0, 0, 0);
         controller.SetInfo(card.Background.Texture, depth);
         return prefab;
     }
