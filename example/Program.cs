@@ -46,7 +46,13 @@ public static class Program
                 TouchManager.End(centre + new Vector2(x, y));
                 break;
             case "tap":
-                TouchManager.Begin(Target(typeof(TapGesture), words.Length > 1 ? words[1] : null), centre);
+                GameObject tapped = Target(typeof(TapGesture), words.Length > 1 ? words[1] : null);
+                if (!tapped)
+                {
+                    Console.WriteLine("no object " + (words.Length > 1 ? "named " + words[1] : "to tap") + " on screen");
+                    return;
+                }
+                TouchManager.Begin(tapped, centre);
                 TouchManager.End(centre);
                 break;
             case "press":
@@ -111,7 +117,13 @@ public static class Program
             case "sound": new EventDelegate(nav, "playAudio").Execute(); break;
             case "text": new EventDelegate(nav, "ShwitchDescription").Execute(); break;
             case "overlay": new EventDelegate(nav.overlay, "Play").Execute(); break;
-            default: GameObject.Find(name).SendMessage("OnClick"); break;
+            default:
+                GameObject clicked = GameObject.Find(name);
+                if (clicked)
+                    clicked.SendMessage("OnClick");
+                else
+                    Console.WriteLine("no object named " + name + " on screen");
+                break;
         }
     }
 
