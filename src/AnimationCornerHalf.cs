@@ -316,6 +316,7 @@ public class AnimationCornerHalf : MonoBehaviour {
 	
 	private void ResetAnimation(){
 		
+		pos.RemoveOnFinished(callback);
 		pos.ResetToBeginning();
 		rot.ResetToBeginning();
 		

@@ -65,7 +65,9 @@ public class ChangeTitleNavBar : MonoBehaviour
     }
 
     private void init(){
-        nav = GameObject.FindGameObjectWithTag("NavigationView").GetComponent<NavigationView>();
+        GameObject navObject = GameObject.FindGameObjectWithTag("NavigationView");
+        if(navObject)
+            nav = navObject.GetComponent<NavigationView>();
 
         //Debug in caso non sia stato trovato l'elemento con il tag "NavigationView"
         //Probabile errore: La tag presente nel prefabs non è presente nel human editor

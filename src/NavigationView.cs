@@ -118,10 +118,11 @@ public class NavigationView : MonoBehaviour
 			}
 			else
 			{
-				// The callback is remembered so that the next hide without one detaches it.
-				// Otherwise it would run on every later reverse finish.
+				// The callback is remembered so that the next hide detaches it. Otherwise it
+				// would run on every later reverse finish.
 				if(callback != null)
 				{
+                    descriptionTweenPosition.RemoveOnFinished(tmpCallback);
 					descriptionTweenPosition.AddOnFinished(callback);
                     tmpCallback = callback;
 				}

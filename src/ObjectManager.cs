@@ -107,7 +107,7 @@ public class ObjectManager : MonoBehaviour
 	}
 
 	//For LanguageSelection Flags
-	public WWW LoadLocalFileSync(string name, Texture dest){
+	public WWW LoadLocalFileSync(string name, out Texture dest){
 		dest = new Texture2D( 4, 4, TextureFormat.DXT1, false );
 		
 		

@@ -94,11 +94,11 @@ public class Overlay : MonoBehaviour
 		//Ratio
 		texture = gameObject.GetComponent<UITexture> ();
 		// Height follows from width through the aspect ratio, and startPos below uses
-		// texture.height, so the dimensions must be set first. startPos puts the picture fully
-		// above the screen.
-		texture.SetDimensions ((int)getWidth (), 0);
+		// texture.height, so the aspect settings come before the dimensions. startPos puts the
+		// picture fully above the screen.
 		texture.aspectRatio = ratio;
 		texture.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnWidth;
+		texture.SetDimensions ((int)getWidth (), 0);
 	
 		//Posizioni nella viewport
 		startPos = new Vector3 (0, (getHeight () / 2) + texture.height/2, 0);
@@ -190,7 +190,7 @@ public class Overlay : MonoBehaviour
 	
 	private float getHeight()
 	{
-		float scale = NGUITools.screenSize.y / Screen.height;
+		float scale = (float)root.activeHeight / Screen.height;
 		return Mathf.Ceil(Screen.height * scale);
 	}
 }

@@ -350,7 +350,8 @@ public class PageScrollView : MonoBehaviour {
 				MoveBy(target, call3, dur);
 			}
 			else if (call == null) {
-                controllerSwipe.IsPlaying = true;
+                if (controllerSwipe)
+                    controllerSwipe.IsPlaying = true;
 				MoveBy(target, new SpringScrollView.OnFinished(callback_nextFinish), dur);	
 				
 			}
@@ -410,7 +411,7 @@ public class PageScrollView : MonoBehaviour {
 				target = new Vector3(nextScroll,0,0);
 			}
 			else {
-				nextScroll = grid.cellHeight * currentScrolledElements * factor_movement;
+				nextScroll = grid.cellHeight * currentScrolledElements * factor;
 				target = new Vector3(0,-nextScroll,0);				
 			}
 
@@ -421,7 +422,8 @@ public class PageScrollView : MonoBehaviour {
 				MoveBy(target, call3, dur);
 			}
 			else if (call == null) {
-                controllerSwipe.IsPlaying = true;
+                if (controllerSwipe)
+                    controllerSwipe.IsPlaying = true;
 				MoveBy(target, new SpringScrollView.OnFinished(callback_prevFinish), dur);	
 				
 			}
@@ -441,7 +443,7 @@ public class PageScrollView : MonoBehaviour {
 	
 	
 	public bool isLastItem() {
-		if (panel != null) {
+		if (panel != null && currentScrolledElements >= n - elementsPerPage) {
 				return true;
 		}
 		return false;

@@ -99,7 +99,7 @@ public class Vertical : BaseContainerAnimation {
 		
 		float y = 0f;
 		
-		if(frames == null || frames.Count == 0){
+		if(frames == null){
 			Init();
 		}
 		
@@ -143,8 +143,8 @@ public class Vertical : BaseContainerAnimation {
 		
 		if(HasNext()){
 			
-			// The target is computed from the container's present y, not from current.
-			SpringScrollView.Begin(container, new Vector3(0f,container.transform.localPosition.y - (height_image * factor_moviment) ,0f),duration,UIGrid.Arrangement.Vertical);
+			// The target is computed from current, not from the container's present y.
+			SpringScrollView.Begin(container, new Vector3(0f,-((current+1) * height_image * factor_moviment) ,0f),duration,UIGrid.Arrangement.Vertical);
 		}
 		
 		
@@ -177,7 +177,7 @@ public class Vertical : BaseContainerAnimation {
 		
 		if(HasPrev()){
 		
-			SpringScrollView.Begin(container, new Vector3(0f,container.transform.localPosition.y + (height_image * factor_moviment),0f),duration,UIGrid.Arrangement.Vertical);
+			SpringScrollView.Begin(container, new Vector3(0f,-((current-1) * height_image * factor_moviment),0f),duration,UIGrid.Arrangement.Vertical);
 		}
 		
 		if(Prev()){

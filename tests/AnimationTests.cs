@@ -62,6 +62,9 @@ public class AnimationTests
         half.ReadyForward();
         half.ReadyBack();
         Assert.Equal(S1, a.now);
+        a.PlayForward();
+        a.PlayReverse();
+        Assert.Contains("frame Night/CornerHalf", Scene.Run("wait 1.2"));
 
         Assert.Contains("frame Night/CornerHalf", Scene.Run(Next));
         Assert.Equal(S2, a.now);
@@ -118,6 +121,13 @@ public class AnimationTests
 
         Scene.Run("flick 0 300", "wait 2", "flick 0 300", "wait 2", "flick 0 300", "wait 2");
         Assert.Equal(0f, grid.localPosition.y, 1);
+        Scene.Run("key f", "wait 0.2", "key f", "wait 2");
+        Assert.Equal(-2 * h, grid.localPosition.y, 1);
+
+        GameObject empty = new GameObject("Empty");
+        empty.AddComponent<Vertical>();
+        Host.Wait(0.1f);
+        Assert.Equal(0, empty.transform.Find("grid").childCount);
     }
 
     [Fact]

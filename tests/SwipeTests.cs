@@ -146,6 +146,26 @@ public class SwipeTests
     }
 
     [Fact]
+    public void APageWithoutSwipeControllerOrCullingTurnsBothWays()
+    {
+        Scene.Load("Episode");
+        GameObject go = new GameObject("Pages");
+        go.transform.parent = GameObject.Find("Episode").transform.parent;
+        new GameObject("Page1").transform.parent = go.transform;
+        new GameObject("Page2").transform.parent = go.transform;
+        PageScrollView page = go.AddComponent<PageScrollView>();
+        page.occlusionCulling = false;
+        page.n = 2;
+        Host.Wait(0.1f);
+        page.NextPage();
+        Host.Wait(2);
+        Assert.Equal(-1280, go.transform.localPosition.x);
+        page.PreviousPage();
+        Host.Wait(2);
+        Assert.Equal(0, go.transform.localPosition.x);
+    }
+
+    [Fact]
     public void StopSwipeBlocksHorizontalFlicks()
     {
         Scene.Load("Episode");
