@@ -3,7 +3,7 @@ using UnityEngine;
 [RequireComponent(typeof(TweenAlpha))]
 public class AnimationFade : MonoBehaviour
 {
-    private TweenAlpha tweenAplha;
+    private TweenAlpha tweenAlpha;
 	
 	public float duration;
 	
@@ -18,15 +18,15 @@ public class AnimationFade : MonoBehaviour
 	
     void Awake()
     {
-        tweenAplha = gameObject.GetComponent<TweenAlpha>();
+        tweenAlpha = gameObject.GetComponent<TweenAlpha>();
 		widget = gameObject.GetComponent<UIWidget>();
     }
 	
 	public void InitAnim(){
 		
-		tweenAplha.duration = duration;
-		tweenAplha.from = fadeStart;
-		tweenAplha.to = fadeEnd;
+		tweenAlpha.duration = duration;
+		tweenAlpha.from = fadeStart;
+		tweenAlpha.to = fadeEnd;
 		
 		// Sets the alpha to fadeStart right away so the widget starts at its faded value. The tint
 		// is forced to white. A UIWidget is required.
@@ -35,7 +35,7 @@ public class AnimationFade : MonoBehaviour
 	}
 	
 	private void ResetAnim(){
-        tweenAplha.ResetToBeginning();
+        tweenAlpha.ResetToBeginning();
     }
 	
     // Use this for initialization
@@ -46,9 +46,9 @@ public class AnimationFade : MonoBehaviour
 		// Only the frame flagged enableOnstart plays at startup. The others stay at fadeStart
 		// until played.
 		if(enableOnstart){
-			tweenAplha.enabled = true;
+			tweenAlpha.enabled = true;
 		}else{
-			tweenAplha.enabled = false;
+			tweenAlpha.enabled = false;
 		}
     }
 	
@@ -59,16 +59,16 @@ public class AnimationFade : MonoBehaviour
     }
 	
 	public void PlayForward(){
-		tweenAplha.PlayForward();
+		tweenAlpha.PlayForward();
 	}
 	
 	public void PlayReverse(){
-		tweenAplha.PlayReverse();
+		tweenAlpha.PlayReverse();
 	}
 	
 	public bool isPlaying(){
 		// The NGUI tween disables itself when finished.
-		return tweenAplha.enabled;
+		return tweenAlpha.enabled;
 	}
 	
 }

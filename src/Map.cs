@@ -23,7 +23,7 @@ public class Map : MonoBehaviour {
 	
 	public float Time = .333f;
 	
-	private Vector3 _origiginalScale;
+	private Vector3 _originalScale;
 	
 	private int _tweenUp = 0;
 	
@@ -33,7 +33,7 @@ public class Map : MonoBehaviour {
 	
 	private void Awake() {
 		
-		_origiginalScale = gameObject.transform.localScale;
+		_originalScale = gameObject.transform.localScale;
 		
 		nav = GameObject.FindGameObjectWithTag("NavigationView");
 		if(nav == null){
@@ -161,7 +161,7 @@ public class Map : MonoBehaviour {
 	
 	private void ScaleDown(GameObject o){
 		
-		_tweenDown = LeanTween.scale (o, this._origiginalScale, this.Time).setEase (LeanTweenType.easeSpring).id;
+		_tweenDown = LeanTween.scale (o, this._originalScale, this.Time).setEase (LeanTweenType.easeSpring).id;
 	}
 	
 	private void NextNavPoint(){
@@ -182,7 +182,7 @@ public class Map : MonoBehaviour {
 		
 		// With Scale 1.1 and an original scale of (1,1,1), the result is (1.1,1.1,1). z is left
 		// alone.
-		Vector3 scale = Vector3.Scale(_origiginalScale, new Vector3(Scale, Scale, 1f));
+		Vector3 scale = Vector3.Scale(_originalScale, new Vector3(Scale, Scale, 1f));
 		_tweenUp = LeanTween.scale (o, scale, this.Time).setEase (LeanTweenType.easeSpring).id;
 		
 	}
