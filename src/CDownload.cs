@@ -196,7 +196,7 @@ public class CDownload{
 
         else 
         {
-            result(www.assetBundle); ;
+            result(www.assetBundle);
         }
             
 

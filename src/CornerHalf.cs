@@ -36,8 +36,7 @@ public class CornerHalf : BaseContainerAnimation {
 		
 		float cw;
 		
-		Vector2 res =Vector2.zero;
-		res = NGUITools.screenSize;
+		Vector2 res = NGUITools.screenSize;
 		
 		// With a screen of 1024x768 and a Screen.height of 768, the ratio is 1 and cw is 1024.
 		float hostTexRatio = res.y / Screen.height;

@@ -395,10 +395,7 @@ public class NavigationView : MonoBehaviour
 			blockPop = true;
 			lastTimeOperation = Time.time;
 
-			//Prendo l'oggetto Top rollandolo
 			if (disable && list.Count != 0) {
-				GameObject top = Top ();
-			
 				//Lo spengo :)
 				for (int i = 0; i < list.Count; i++) {
 					list [i].SetActive (false);

@@ -136,8 +136,8 @@ public class ObjectManager : MonoBehaviour
 			
 			// PNG stores width big-endian in bytes 16-19 and height in bytes 20-23. For example,
 			// bytes 0,0,2,128 give 640.
-			width = (float)(bytes[16] <<24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19]);
-			height = (float)(bytes[20] <<24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23]);
+			width = bytes[16] <<24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19];
+			height = bytes[20] <<24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23];
 			
 			Debug.Log("Loaded texture size: width = " + width + "; height = " + height);
 		}
@@ -164,7 +164,7 @@ public class ObjectManager : MonoBehaviour
 		UIRoot uiRoot = GameObject.FindGameObjectWithTag("UIRoot").GetComponent<UIRoot> ();
 		// Converts screen pixels to UIRoot units. For example, activeHeight 720 on a 1440-pixel
 		// screen gives 0.5, so a 1080-pixel width becomes 540.
-		float ratio = (float)uiRoot.activeHeight / (float)Screen.height;
+		float ratio = (float)uiRoot.activeHeight / Screen.height;
 		
 		return ratio;
 	}

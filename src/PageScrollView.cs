@@ -72,7 +72,7 @@ public class PageScrollView : MonoBehaviour {
  		// Default step across the grid: with 5 children and n = 3 pages, factor_movement is
  		// (5-1)/(3-1) = 2 cells per swipe; n of 1 divides by zero.
  		if (factor_movement == 0)
-	 		factor_movement = ((float) n_figli - 1) / ((float) n - 1);
+	 		factor_movement = ((float) n_figli - 1) / (n - 1);
  		Reset();
 	}
 
@@ -183,14 +183,11 @@ public class PageScrollView : MonoBehaviour {
 	}
 	
 	public CCard getCardActive() {
-		GameObject cardGameObject = getGameObjectActive();
-		CCard cardActive = cardGameObject.GetComponent<CCard>();
-		return cardActive;
+		return getGameObjectActive().GetComponent<CCard>();
 	}
 	
 	public GameObject getGameObjectActive() {
-		GameObject card = transform.GetChild(currentScrolledElements).gameObject;
-		return card;
+		return transform.GetChild(currentScrolledElements).gameObject;
 	}
 	
 	/// <summary>
@@ -343,16 +340,13 @@ public class PageScrollView : MonoBehaviour {
 			// The new page is activated before moving, and callback_nextPage hides the one left
 			// behind when the spring ends.
 			if (occlusionCulling) {
-				GameObject card = getGameObjectActive();
-				card.SetActive(true);
-				callback call2 = callback_nextPage;
-				SpringScrollView.OnFinished call3 = new SpringScrollView.OnFinished(call2);
-				MoveBy(target, call3, dur);
+				getGameObjectActive().SetActive(true);
+				MoveBy(target, callback_nextPage, dur);
 			}
 			else if (call == null) {
                 if (controllerSwipe)
                     controllerSwipe.IsPlaying = true;
-				MoveBy(target, new SpringScrollView.OnFinished(callback_nextFinish), dur);	
+				MoveBy(target, callback_nextFinish, dur);	
 				
 			}
 			else
@@ -417,14 +411,12 @@ public class PageScrollView : MonoBehaviour {
 
 			if (occlusionCulling) {
 				getGameObjectActive().SetActive(true);
-				callback call2 = callback_prevPage;
-				SpringScrollView.OnFinished call3 = new SpringScrollView.OnFinished(call2);
-				MoveBy(target, call3, dur);
+				MoveBy(target, callback_prevPage, dur);
 			}
 			else if (call == null) {
                 if (controllerSwipe)
                     controllerSwipe.IsPlaying = true;
-				MoveBy(target, new SpringScrollView.OnFinished(callback_prevFinish), dur);	
+				MoveBy(target, callback_prevFinish, dur);	
 				
 			}
 			else
